@@ -364,6 +364,11 @@ namespace BusinessObjectGUIApp {
 		}
 
 		[STAThread]
+		public static void Main() {
+			BusinessObjectGUIApp();
+		}
+
+		[STAThread]
 		public static void BusinessObjectGUIApp(){
 			Application.Run(new untMain.TWinForm());
 		}
