@@ -208,9 +208,9 @@ namespace untMain {
 			// and the loop throws.
 			System.Collections.ArrayList Peoples = FPManager.GetAllPeoples() as System.Collections.ArrayList;
 			string S = "";
-			// Entries are joined with no separator, so each TPeople.ToString must supply its own
-			// line breaks.
-			for (int i = 0; i <= Peoples.Count - 1; i ++) S += Peoples[i].ToString();
+			// TPeople.ToString puts line breaks only before its phones, so each entry is ended
+			// with one here and the next person starts a line of its own.
+			for (int i = 0; i <= Peoples.Count - 1; i ++) S += Peoples[i].ToString() + "\r\n";
 			MessageBox.Show(S, "BusinessObject report");
 		}
 		#endregion
