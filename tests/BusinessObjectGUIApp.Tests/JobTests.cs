@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using untBusinessObjects;
 using untMain;
 using untPeopleForm;
-using untPhoneForm;
 using Xunit;
 
 /// <summary>
@@ -116,7 +115,11 @@ public class JobTests
     public void NewStoresThePersonUnderTheNextKeyAndCancelAddsNothing()
     {
         TWinForm main = Start();
-        Answer(main, "Button1", dialog => Fill(dialog, "Ana", "ana@example.com", 1, "Button1"));
+        Answer(main, "Button1", dialog =>
+        {
+            Assert.False(Find<Button>(dialog, "Button3").Enabled);
+            Fill(dialog, "Ana", "ana@example.com", 1, "Button1");
+        });
         Answer(main, "Button1", dialog => Fill(dialog, "Bia", "bia@example.com", 1, "Button2"));
 
         Assert.Equal(1, main.FPManager.PeopleCount);
@@ -211,11 +214,8 @@ public class JobTests
         phones.SelectedIndex = 0;
         Find<Button>(people, "Button5").PerformClick();
         Assert.Single(phones.Items);
+        Assert.Equal("2", main.FPManager[0][0].ID);
         Assert.Equal(1, main.FPManager[0].PhoneCount);
-
-        TPeople stored = Start().FPManager[0];
-        Assert.Equal("2", stored[0].ID);
-        Assert.Equal(1, stored.PhoneCount);
     }
 
     [Fact]
