@@ -32,12 +32,8 @@ namespace Borland.Delphi.System {
 	}
 
 	/// <summary>
-	/// Kept by Unit.FinalObject for the life of the process; its finalizer runs the units'
-	/// finalization handler when the process ends.
+	/// Kept by Unit.FinalObject for the life of the process.
 	/// </summary>
 	public class TFinalObject {
-		~TFinalObject() {
-			if (Unit.OnProcessExit != null) Unit.OnProcessExit();
-		}
 	}
 }
