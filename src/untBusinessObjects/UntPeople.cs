@@ -106,8 +106,8 @@ namespace untBusinessObjects
         int result;
         DateTime nowDelphi = System.DateTime.Now;
         System.TimeSpan span = nowDelphi.Subtract(FBirthDate);
-        // Counts years as 365-day periods with rounding, not calendar years; e.g. 7300 days gives
-        // 20, and 7482 days (20.5) rounds to 20 by banker's rounding.
+        // Counts whole 365-day periods, not calendar years; e.g. 7300 days gives 20, and 7482
+        // days (20.5) gives 20 too.
         double cdouble = span.TotalDays / (double)365.0F;
         // Convert.ToInt32 on NaN or infinity would also fail; this turns those into an
         // OverflowException explicitly.
@@ -116,7 +116,7 @@ namespace untBusinessObjects
           throw new System.OverflowException();
         }
 
-        result = System.Convert.ToInt32(cdouble);
+        result = System.Convert.ToInt32(System.Math.Truncate(cdouble));
         return result;
       }
     }

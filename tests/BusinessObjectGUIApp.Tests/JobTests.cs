@@ -103,12 +103,13 @@ public class JobTests
         TWinForm main = Start();
         Assert.True(Directory.Exists(Path.Combine(FFolder, "data")));
         Assert.Equal("Prevalent systems load successful....", Find<StatusBar>(main, "StatusBar1").Text);
-        main.FPManager.AddPeople("7", "Ana", TPeopleSex.psFemale, "ana@example.com", new DateTime(1990, 5, 17));
+        DateTime born = DateTime.Today.AddYears(-19).AddMonths(-7);
+        main.FPManager.AddPeople("7", "Ana", TPeopleSex.psFemale, "ana@example.com", born);
 
         main = Start();
         ListViewItem row = Row(main, 0);
         string[] cells = Array.ConvertAll(new int[] { 0, 1, 2, 3, 4 }, i => row.SubItems[i].Text);
-        Assert.Equal(new[] { "Ana", Convert.ToString(main.FPManager[0].Age), Convert.ToString(new DateTime(1990, 5, 17)), "ana@example.com", "Female" }, cells);
+        Assert.Equal(new[] { "Ana", "19", Convert.ToString(born), "ana@example.com", "Female" }, cells);
     }
 
     [Fact]
