@@ -18,8 +18,9 @@ namespace untGenerateKeys
     public int NewKey(System.Type ObjectType)
     {
       int result;
-      // Locks on the Type object itself, so concurrent calls for the same type get distinct keys.
-      Monitor.Enter(ObjectType);
+      // Locks the table that every type shares, so concurrent calls, for one type or several,
+      // get distinct keys.
+      Monitor.Enter(HashKeys);
       try
       {
         // Each type starts at 1 and increases by one per call, e.g. calls for TPhone yield 1, 2,
@@ -39,7 +40,7 @@ namespace untGenerateKeys
       }
       finally
       {
-        Monitor.Exit(ObjectType);
+        Monitor.Exit(HashKeys);
       }
     }
 

@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using untBusinessObjects;
+using untGenerateKeys;
 using untMain;
 using untPeopleForm;
 using Xunit;
@@ -43,7 +45,7 @@ public class JobTests
         ArrayList before = new ArrayList(Application.OpenForms);
         Exception failure = null;
         bool answered = false;
-        Timer timer = new Timer();
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         timer.Interval = 50;
         timer.Tick += delegate
         {
@@ -248,5 +250,37 @@ public class JobTests
         main = Start();
         Assert.Equal(4, main.FGenKeys.NewKey(typeof(TPeople)));
         Assert.Equal(new[] { "<1> Ana", "<3> Bia" }, Array.ConvertAll(main.FPManager.GetAllPeoples().ToArray(), p => p.ToString()));
+    }
+
+    [Fact]
+    public void KeysOfManyTypesAskedForAtOnceStayInSequence()
+    {
+        Type[] types = typeof(object).Assembly.GetTypes();
+        for (int round = 0; round < 50; round++)
+        {
+            GenerateKeys keys = new GenerateKeys();
+            Thread[] threads = new Thread[4];
+            int wrong = 0;
+            for (int t = 0; t < threads.Length; t++)
+            {
+                int first = t;
+                threads[t] = new Thread(() =>
+                {
+                    try
+                    {
+                        for (int i = first; i < types.Length; i += threads.Length)
+                            if (keys.NewKey(types[i]) != 1 || keys.NewKey(types[i]) != 2) Interlocked.Increment(ref wrong);
+                    }
+                    catch (Exception)
+                    {
+                        Interlocked.Increment(ref wrong);
+                    }
+                });
+                threads[t].IsBackground = true;
+                threads[t].Start();
+            }
+            foreach (Thread thread in threads) Assert.True(thread.Join(10000), "NewKey hung");
+            Assert.Equal(0, wrong);
+        }
     }
 }
