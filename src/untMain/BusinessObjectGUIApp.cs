@@ -299,6 +299,7 @@ namespace untMain {
 			untPeopleForm.TPeopleForm Form = new untPeopleForm.TPeopleForm(null, FPManager, FGenKeys);
 			Form.ShowDialog();
 			untBusinessObjects.TPeople People = Form.People;
+			Form.Dispose();
 			if (People != null) LoadPeople(People);
 		}
 
@@ -306,6 +307,7 @@ namespace untMain {
 			untPeopleForm.TPeopleForm Form = new untPeopleForm.TPeopleForm(aPeople, FPManager, FGenKeys);
 			Form.ShowDialog();
 			untBusinessObjects.TPeople People = Form.People;
+			Form.Dispose();
 			// A null result leaves the row unchanged.
 			if (People != null) RefreshPeople(Index, People);
 		}

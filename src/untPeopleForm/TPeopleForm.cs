@@ -243,6 +243,7 @@ namespace untPeopleForm
       TPhoneForm Form = new TPhoneForm(FPeople, null, FGenKeys);
       Form.ShowDialog();
       if (Form.Phone != null) ListBox1.Items.Add(Form.Phone);
+      Form.Dispose();
     }
 
     private void Button4_Click(System.Object sender, System.EventArgs e)
@@ -256,6 +257,7 @@ namespace untPeopleForm
       Form.ShowDialog();
       // Setting the line again makes the list show the phone's new text.
       if (Form.Phone != null) ListBox1.Items[ListBox1.SelectedIndex] = Form.Phone;
+      Form.Dispose();
     }
 
     private void Button5_Click(System.Object sender, System.EventArgs e)
