@@ -147,7 +147,7 @@ namespace untMain {
 		
 		
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaClass : a {
+		public class MetaClass : TClass {
 			public static MetaClass Instance = new MetaClass();
 			static MetaClass() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TWinForm).TypeHandle); }
 			public MetaClass() { this.FInstanceTypeHandle = typeof(TWinForm).TypeHandle; }

@@ -18,7 +18,7 @@ public class RuntimeTests
     [Fact]
     public void GetMetaClassGivesOneMetaclassPerType()
     {
-        Delphi.a meta = Delphi.Unit.GetMetaClass(typeof(TPhone).TypeHandle);
+        Delphi.TClass meta = Delphi.Unit.GetMetaClass(typeof(TPhone).TypeHandle);
         Assert.Same(meta, Delphi.Unit.GetMetaClass(typeof(TPhone).TypeHandle));
         Assert.Same(meta, Delphi.Unit.GetMetaClassOf(new TPhone("1", 55, 85, 2345678, TPhoneType.ptHome)));
         Assert.NotSame(meta, Delphi.Unit.GetMetaClass(typeof(TPeople).TypeHandle));

@@ -16,7 +16,7 @@ namespace Borland.Delphi.System {
     public delegate string TVCLGetClassName(Type AType, string ASuggestedName);
 
     public interface IProxySystemSupport {
-        bool GetMethodAddress([TAliasType(typeof(TClass))] a AClass, [In] string AName, out MemberInfo ACode);
+        bool GetMethodAddress([TAliasType(typeof(TClass))] TClass AClass, [In] string AName, out MemberInfo ACode);
     }
 
     public class Unit {
@@ -78,47 +78,47 @@ namespace Borland.Delphi.System {
 		/// Results are cached per type handle, so each type is resolved only once and every later
 		/// call returns the same instance.
 		/// </summary>
-		public static a GetMetaClass(RuntimeTypeHandle ATypeHandle)
+		public static TClass GetMetaClass(RuntimeTypeHandle ATypeHandle)
 		{
-			a result;
+			TClass result;
 			InitMetaTypeMap();
 			
-			result = MetaTypeMap[ATypeHandle] as a;
+			result = MetaTypeMap[ATypeHandle] as TClass;
 			if (result == null) {
 				Type TheType = Type.GetTypeFromHandle(ATypeHandle);
 				Type T = TheType;
-				// A type that does not derive from a is looked up through a nested "@Meta" class
-				// whose "@Instance" field holds its metaclass.
-				if (!T.IsSubclassOf(typeof(a))) T = T.GetNestedType("@Meta" + T.Name, BindingFlags.NonPublic | BindingFlags.Static) as Type;
-				if (T != null) result =  T.GetField("@Instance").GetValue(null) as a;
+				// A type that does not derive from TClass is looked up through a nested "@Meta"
+				// class whose "@Instance" field holds its metaclass.
+				if (!T.IsSubclassOf(typeof(TClass))) T = T.GetNestedType("@Meta" + T.Name, BindingFlags.NonPublic | BindingFlags.Static) as Type;
+				if (T != null) result =  T.GetField("@Instance").GetValue(null) as TClass;
 				else {
 					// With no nested metaclass, the parent's metaclass type is reused and rebound
 					// to this type; recursion stops at the root type, whose BaseType is null.
 					T = TheType.BaseType;
 					if (T != null) {
-						a meta = Unit.GetMetaClass(T.TypeHandle);
+						TClass meta = Unit.GetMetaClass(T.TypeHandle);
 						T = meta.GetType() as Type;
 	
-						if (T.IsSubclassOf(typeof(a))) {
+						if (T.IsSubclassOf(typeof(TClass))) {
 							ConstructorInfo ctor = T.GetConstructor(Type.EmptyTypes);
 							if (ctor != null) {
-								result = ctor.Invoke(new object[0]) as a;
+								result = ctor.Invoke(new object[0]) as TClass;
 								result.SetInstanceType(ATypeHandle);
 							}
 						}
 					}
 					// Fallback when nothing was found: a plain metaclass bound straight to the
 					// handle.
-					if (result == null) result = new a(ATypeHandle);
+					if (result == null) result = new TClass(ATypeHandle);
 				}
 				MetaTypeMap.Add(ATypeHandle, result);
 			}
 			return result;
 		}
 
-		public static a GetMetaClassOf(object Obj) {
+		public static TClass GetMetaClassOf(object Obj) {
 			if (Obj == null) return null;
-			else if (Obj is a) return Obj as a;
+			else if (Obj is TClass) return Obj as TClass;
 			else return GetMetaClass(Obj.GetType().TypeHandle);
 		}
 

@@ -2,27 +2,22 @@ namespace Borland.Delphi.System {
     using global::System;
 
 	/// <summary>
-	/// The metaclass: one instance stands for one type, whose handle it keeps.
+	/// The metaclass, Delphi's "class of TObject": one instance stands for one type, whose handle
+	/// it keeps.
 	/// </summary>
-	public class a {
+	public class TClass {
 		protected RuntimeTypeHandle FInstanceTypeHandle;
 
-		public a() {
+		public TClass() {
 		}
 
-		public a(RuntimeTypeHandle ATypeHandle) {
+		public TClass(RuntimeTypeHandle ATypeHandle) {
 			FInstanceTypeHandle = ATypeHandle;
 		}
 
 		public void SetInstanceType(RuntimeTypeHandle ATypeHandle) {
 			FInstanceTypeHandle = ATypeHandle;
 		}
-	}
-
-	/// <summary>
-	/// Delphi's "class of TObject", for which a metaclass parameter is declared.
-	/// </summary>
-	public class TClass : a {
 	}
 
 	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Field)]
