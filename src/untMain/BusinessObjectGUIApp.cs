@@ -151,7 +151,7 @@ namespace untMain {
 			public static MetaClass Instance = new MetaClass();
 			static MetaClass() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TWinForm).TypeHandle); }
 			public MetaClass() { this.FInstanceTypeHandle = typeof(TWinForm).TypeHandle; }
-			public virtual object __n44d8890f883820620ec58307() { return new TWinForm(); }
+			public virtual object Create() { return new TWinForm(); }
 		}
 		#endregion
 
