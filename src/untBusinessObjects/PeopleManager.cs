@@ -23,14 +23,14 @@ namespace untBusinessObjects
     /// </summary>
     protected object BusinessObjectFromID(string BOClassID, string ObjectID)
     {
-      object _tmp_result = null;
+      object result = null;
       if (string.CompareOrdinal(BOClassID, "{0E83832D-793D-4C8C-969D-9758E8BBD42F}") == 0)
       {
         for (int i = 0; i <= FPeoples.Count - 1; i++)
         {
           if ((FPeoples[i] as IObjectID).ObjectID().Equals(ObjectID))
           {
-            _tmp_result = FPeoples[i];
+            result = FPeoples[i];
             break;
           }
         }
@@ -39,7 +39,7 @@ namespace untBusinessObjects
       {
         throw new System.Exception(string.Format("Tipo não mantido por essa classe - BOClassID:{0},ObjectID{1}.", BOClassID, ObjectID));
       }
-      return _tmp_result;
+      return result;
     }
 
     object IBusinessObjectFromID.BusinessObjectFromID(string BOClassID, string ObjectID)

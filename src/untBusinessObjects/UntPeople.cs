@@ -40,13 +40,13 @@ namespace untBusinessObjects
 
     public override string ToString()
     {
-      string _tmp_result = "<" + FObjID + "> " + FName;
+      string result = "<" + FObjID + "> " + FName;
       // Each phone is put on its own tab-indented line under "<id> name".
       for (int i = 0; i <= FPhones.Count - 1; i++)
       {
-        _tmp_result = _tmp_result + "\r\n" + "\t" + FPhones[i].ToString();
+        result = result + "\r\n" + "\t" + FPhones[i].ToString();
       }
-      return _tmp_result;
+      return result;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ namespace untBusinessObjects
     /// </summary>
     protected object BusinessObjectFromID(string BOClassID, string ObjectID)
     {
-      object _tmp_result = null;
+      object result = null;
       if (string.CompareOrdinal(BOClassID, "{748623A0-7B6E-419A-A5F2-C4A3B93F0B86}") == 0)
       {
         for (int i = 0; i <= FPhones.Count - 1; i++)
@@ -64,7 +64,7 @@ namespace untBusinessObjects
           // Ordinal string comparison of IDs; the first match wins if IDs repeat.
           if ((FPhones[i] as IObjectID).ObjectID().Equals(ObjectID))
           {
-            _tmp_result = FPhones[i];
+            result = FPhones[i];
             break;
           }
         }
@@ -73,7 +73,7 @@ namespace untBusinessObjects
       {
         throw new System.Exception(string.Format("Tipo não mantido por essa classe - BOClassID:{0},ObjectID{1}.", BOClassID, ObjectID));
       }
-      return _tmp_result;
+      return result;
     }
 
     object IBusinessObjectFromID.BusinessObjectFromID(string BOClassID, string ObjectID)
@@ -103,21 +103,18 @@ namespace untBusinessObjects
     {
       get
       {
-        int result;
-        DateTime nowDelphi = System.DateTime.Now;
-        System.TimeSpan span = nowDelphi.Subtract(FBirthDate);
+        System.TimeSpan span = System.DateTime.Now.Subtract(FBirthDate);
         // Counts whole 365-day periods, not calendar years; e.g. 7300 days gives 20, and 7482
         // days (20.5) gives 20 too.
-        double cdouble = span.TotalDays / (double)365.0F;
+        double years = span.TotalDays / 365.0;
         // Convert.ToInt32 on NaN or infinity would also fail; this turns those into an
         // OverflowException explicitly.
-        if (double.IsNaN(cdouble) || double.IsInfinity(cdouble))
+        if (double.IsNaN(years) || double.IsInfinity(years))
         {
           throw new System.OverflowException();
         }
 
-        result = System.Convert.ToInt32(System.Math.Truncate(cdouble));
-        return result;
+        return System.Convert.ToInt32(System.Math.Truncate(years));
       }
     }
 
@@ -213,9 +210,7 @@ namespace untBusinessObjects
     public override string ToString()
     {
       // Formats as "DDI-(DDD) number", e.g. "<3> 55-(85) 2345678".
-      string _tmp_result = string.Format("{0}-({1}) {2}", System.Convert.ToString(FDDI), System.Convert.ToString(FDDD), System.Convert.ToString(FPhone));
-      _tmp_result = "<" + FObjID + "> " + _tmp_result;
-      return _tmp_result;
+      return "<" + FObjID + "> " + string.Format("{0}-({1}) {2}", System.Convert.ToString(FDDI), System.Convert.ToString(FDDD), System.Convert.ToString(FPhone));
     }
 
     [Browsable(false)]
