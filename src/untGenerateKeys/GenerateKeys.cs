@@ -46,7 +46,7 @@ namespace untGenerateKeys
 
     public GenerateKeys()
     {
-      HashKeys = new Hashtable(50, (float)0.5F);
+      HashKeys = new Hashtable(50, 0.5F);
     }
   }
 }

@@ -204,9 +204,7 @@ namespace untMain {
 		}
 		
 		private void Button4_Click(object sender, EventArgs e) {
-			// The result is cast with "as", so anything other than an ArrayList makes Peoples null
-			// and the loop throws.
-			System.Collections.ArrayList Peoples = FPManager.GetAllPeoples() as System.Collections.ArrayList;
+			System.Collections.ArrayList Peoples = FPManager.GetAllPeoples();
 			string S = "";
 			// TPeople.ToString puts line breaks only before its phones, so each entry is ended
 			// with one here and the next person starts a line of its own.
@@ -245,7 +243,7 @@ namespace untMain {
 			System.Windows.Forms.ListViewItem Item = ListView.Items.Add(People.Name);
 			Item.SubItems.Add(Convert.ToString(People.Age));
 			Item.SubItems.Add(Convert.ToString(People.NiverDate));
-			Item.SubItems.Add(Convert.ToString(People.EMail));
+			Item.SubItems.Add(People.EMail);
 			// A Sex value outside the two cases adds no fifth sub-item, and RefreshPeople would
 			// then fail on SubItems[4].
 			switch(People.Sex) {
@@ -258,7 +256,7 @@ namespace untMain {
 			}
 			// The Tag keeps the business object so edit and delete can reach it from the selected
 			// row.
-			Item.Tag = People as object;
+			Item.Tag = People;
 		}
 
 		/// <summary>
@@ -270,7 +268,7 @@ namespace untMain {
 			Item.Text = People.Name;
 			Item.SubItems[1].Text = Convert.ToString(People.Age);
 			Item.SubItems[2].Text = Convert.ToString(People.NiverDate);
-			Item.SubItems[3].Text = Convert.ToString(People.EMail);
+			Item.SubItems[3].Text = People.EMail;
 			switch(People.Sex) {
 				case untBusinessObjects.TPeopleSex.psMale :
 					Item.SubItems[4].Text = "Male";
@@ -282,13 +280,9 @@ namespace untMain {
 		}
 
 		internal void LoadPeoples() {
-			untBusinessObjects.TPeople People = null;
 			// Copies every person from the manager into the list view in the manager's index
 			// order, from 0 to PeopleCount - 1.
-			for (int i = 0; i <= FPManager.PeopleCount - 1; i ++) {
-				People = FPManager[i];
-				LoadPeople(People);
-			}
+			for (int i = 0; i <= FPManager.PeopleCount - 1; i ++) LoadPeople(FPManager[i]);
 		}
 
 		/// <summary>

@@ -185,7 +185,7 @@ namespace untPhoneForm
 
       // SelectedIndex stays in 0..2 because the list is DropDownList and an item is selected in
       // the constructor.
-      switch ((int)ComboBox1.SelectedIndex)
+      switch (ComboBox1.SelectedIndex)
       {
         case 0:
           if (Phone.PhoneType != untBusinessObjects.TPhoneType.ptHome)
@@ -209,7 +209,7 @@ namespace untPhoneForm
     {
       // Home is the fallback if the index matches no case.
       untBusinessObjects.TPhoneType type = untBusinessObjects.TPhoneType.ptHome;
-      switch ((int)ComboBox1.SelectedIndex)
+      switch (ComboBox1.SelectedIndex)
       {
         case 0:
           type = untBusinessObjects.TPhoneType.ptHome;

@@ -89,7 +89,7 @@ namespace Borland.Delphi.System {
 				Type T = TheType;
 				// A type that does not derive from TClass is looked up through a nested "@Meta"
 				// class whose "@Instance" field holds its metaclass.
-				if (!T.IsSubclassOf(typeof(TClass))) T = T.GetNestedType("@Meta" + T.Name, BindingFlags.NonPublic | BindingFlags.Static) as Type;
+				if (!T.IsSubclassOf(typeof(TClass))) T = T.GetNestedType("@Meta" + T.Name, BindingFlags.NonPublic | BindingFlags.Static);
 				if (T != null) result =  T.GetField("@Instance").GetValue(null) as TClass;
 				else {
 					// With no nested metaclass, the parent's metaclass type is reused and rebound
@@ -97,7 +97,7 @@ namespace Borland.Delphi.System {
 					T = TheType.BaseType;
 					if (T != null) {
 						TClass meta = Unit.GetMetaClass(T.TypeHandle);
-						T = meta.GetType() as Type;
+						T = meta.GetType();
 	
 						if (T.IsSubclassOf(typeof(TClass))) {
 							ConstructorInfo ctor = T.GetConstructor(Type.EmptyTypes);
@@ -130,7 +130,7 @@ namespace Borland.Delphi.System {
 
 		public static int StringLength([In] string Dest) {
 			int result = 0;
-			if (Dest != null) result = Dest?.Length ?? 0;
+			if (Dest != null) result = Dest.Length;
 			return result;
 		}
 
@@ -149,7 +149,7 @@ namespace Borland.Delphi.System {
 				C = L[I - 1];
 				C2 = R[I - 1];
 				if (C != C2)  {
-					if (((uint)C) < ((uint)C2)) return -1;
+					if (C < C2) return -1;
 					else return 1;
 				} // if
 			} // for
